@@ -10,7 +10,7 @@ using Microsoft.Win32;
 /// Resizes one JPEG into a full-size copy and a thumbnail. Width and height are computed as doubles
 /// and truncated to whole pixels only when the bitmaps are made.
 /// </summary>
-public class PhotoResizer
+public partial class PhotoResizer
 {
 	// Directory information
 	private string  malFullSizeDir;
@@ -209,6 +209,7 @@ public class PhotoResizer
 		
 		// read in the picture
 		Bitmap photo	= new Bitmap(fi.FullName);
+		ReadPhotoTime(strPhoto, photo);
 		
 		// get image information
 		double dSrcWidth = photo.Width;
@@ -361,6 +362,7 @@ public class PhotoResizer
 		myEncoderParameters.Param[0] = myEncoderParameter;
 
 		img.Save(img_location, myImageCodecInfo, myEncoderParameters);
+		SetFileTime(img_location);
 	}	
 	
 	/* Helper function to get jpeg encoder 

@@ -445,6 +445,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		this.chkTMaxHeight.Size = new System.Drawing.Size(112, 16);
 		this.chkTMaxHeight.TabIndex = 52;
 		this.chkTMaxHeight.Text = "Maximum Height";
+		this.chkTMaxHeight.CheckedChanged += new System.EventHandler(this.chkTMaxHeight_CheckedChanged);
 		// 
 		// udTMaxWidth
 		// 
@@ -471,6 +472,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		this.chkTMaxWidth.Size = new System.Drawing.Size(104, 16);
 		this.chkTMaxWidth.TabIndex = 50;
 		this.chkTMaxWidth.Text = "Maximum Width";
+		this.chkTMaxWidth.CheckedChanged += new System.EventHandler(this.chkTMaxWidth_CheckedChanged);
 		// 
 		// udMaxHeight
 		// 
@@ -497,6 +499,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		this.chkMaxHeight.Size = new System.Drawing.Size(112, 16);
 		this.chkMaxHeight.TabIndex = 48;
 		this.chkMaxHeight.Text = "Maximum Height";
+		this.chkMaxHeight.CheckedChanged += new System.EventHandler(this.chkMaxHeight_CheckedChanged);
 		// 
 		// udMaxWidth
 		// 
@@ -524,6 +527,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		this.chkMaxWidth.Size = new System.Drawing.Size(104, 16);
 		this.chkMaxWidth.TabIndex = 46;
 		this.chkMaxWidth.Text = "Maximum Width";
+		this.chkMaxWidth.CheckedChanged += new System.EventHandler(this.chkMaxWidth_CheckedChanged);
 		// 
 		// udPercent
 		// 
@@ -551,6 +555,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		this.chkPercentScale.Size = new System.Drawing.Size(112, 16);
 		this.chkPercentScale.TabIndex = 44;
 		this.chkPercentScale.Text = "Percentage Scale";
+		this.chkPercentScale.CheckedChanged += new System.EventHandler(this.chkPercentScale_CheckedChanged);
 		// 
 		// label15
 		// 
@@ -683,6 +688,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		this.tabOptions.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
 			| System.Windows.Forms.AnchorStyles.Left) 
 			| System.Windows.Forms.AnchorStyles.Right)));
+		this.tabOptions.Size = new System.Drawing.Size(472, 192);
 		this.tabOptions.Controls.AddRange(new System.Windows.Forms.Control[] {
 																				 this.tbOutput,
 																				 this.tabPage2,
@@ -692,7 +698,6 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		this.tabOptions.Location = new System.Drawing.Point(8, 104);
 		this.tabOptions.Name = "tabOptions";
 		this.tabOptions.SelectedIndex = 0;
-		this.tabOptions.Size = new System.Drawing.Size(472, 192);
 		this.tabOptions.TabIndex = 7;
 		// 
 		// label3
