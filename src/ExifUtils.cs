@@ -41,16 +41,15 @@ public class ExifUtils
 				return s.Substring(0, i);
 			case UShortType:	// Fall-through for stuff that we don't worry about overflow for.
 			case ULongType:
-				short shortres = BitConverter.ToInt16(bytes, 0);
-				s = shortres.ToString();
+				s = (pi.Type == ULongType ? BitConverter.ToUInt32(bytes, 0) : BitConverter.ToUInt16(bytes, 0)).ToString();
 				i = s.IndexOf((char)0);
 				if (i < 0) i = s.Length;
 				return s.Substring(0, i);
 			case SRationalType:
 				numer = BitConverter.ToInt32(bytes, 0);
 				denom = BitConverter.ToInt32(bytes, 4);
-				// A numerator of 1 returns only the denominator, so 1/250 reads "250".
-				if (numer == 1) return denom.ToString();
+				// A numerator of 1 returns the fraction, so 1/3 reads "1/3".
+				if (numer == 1) return "1/" + denom.ToString();
 				res = (double)numer / denom;
 				// The # placeholders drop leading and trailing zeros: 0.5 reads ".5" and 2.0 reads
 				// "2".

@@ -35,7 +35,9 @@ public partial class PhotoResizer
 		if (sDT != string.Empty && Regex.IsMatch(sDT, @"\d{4}:\d{2}:\d{2} \d{2}:\d{2}:\d{2}"))
 		{
 			sDT = sDT.Substring(0, 10).Replace(":", "-") + sDT.Substring(10);
-			dt = DateTime.Parse(sDT);
+			// An unset camera clock ("0000:00:00 00:00:00") keeps the file's time
+			if (!DateTime.TryParse(sDT, out dt))
+				dt = File.GetLastWriteTime(sInputFile);
 		}
 		mdtPhoto = dt;
 	}

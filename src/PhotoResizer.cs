@@ -46,7 +46,7 @@ public partial class PhotoResizer
 	
 	// Timezone Offset and new DateTime
 	int mnTZOffset = 0;
-	DateTime mdtNew;
+	DateTime mdtNew = System.DateTime.Now;
 	
 	// temporary holder for file prefix	
 	private string	FileNamePrefix = "";
@@ -251,6 +251,7 @@ public partial class PhotoResizer
 		grD.CompositingQuality  = CompositingQuality.HighQuality;
 		grD.InterpolationMode	= InterpolationMode.HighQualityBicubic;
 		grD.DrawImage(photo, 0, 0, (int)dDestWidth, (int)dDestHeight);
+		grD.Dispose();
 
 		// Filename for Thumbnail
 		String strThumbnailName = ConstructThumbName(fi, strPhoto);
@@ -270,6 +271,7 @@ public partial class PhotoResizer
 		// The full-size name keeps the source extension. It becomes "MM-dd-yyyy-" + prefix +
 		// original name.
 		SaveJPG(The1200picture, Path.Combine(malFullSizeDir, mdtNew.ToString("MM-dd-yyyy-") + strFullSizeName),  mnFSCompress);
+		The1200picture.Dispose();
 		
 		// error checking for thumbnails not required
 		double dThumbWidth = 0;
@@ -303,9 +305,11 @@ public partial class PhotoResizer
 			
 		Image thumbnail = photo.GetThumbnailImage((int)dThumbWidth, (int)dThumbHeight,
 									null, new System.IntPtr());
+		photo.Dispose();
 
 		// save thumbnail
 		SaveJPG(thumbnail, Path.Combine(malThumbDir, mdtNew.ToString("MM-dd-yyyy-") + strThumbnailName), mnThumbCompress);
+		thumbnail.Dispose();
 	}
 		
 	

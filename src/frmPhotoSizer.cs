@@ -97,6 +97,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		{
 			// do nothing
 		}
+		rk.Close();
 		
 		// The handlers only sync each spinner's Enabled state to its checkbox. Loading Checked
 		// from the registry may not raise them, so they are run once here.
@@ -884,6 +885,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		rk.SetValue("ThumbQual", udThumbQual.Value);
 		rk.SetValue("LowerCaseFilenames", chkLowerCase.Checked);
 		rk.SetValue("AdjustTimezone", udTZOffset.Value);
+		rk.Close();
 		
 		// Lock any fields that could be changed
 		foreach (Control c in grpInput.Controls)
@@ -891,6 +893,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 
 		foreach (Control c in tbOutput.Controls)
 			c.Enabled = false;
+		cmdStart.Enabled = false;
 		
 		// Create a thread for processing
 		Thread xThread = new Thread(new ThreadStart(ProcessImages));
@@ -941,6 +944,7 @@ public class frmPhotoSizer : System.Windows.Forms.Form
 		
 		foreach (Control c in tbOutput.Controls)
 			c.Enabled = true;
+		cmdStart.Enabled = true;
 		
 		// Enable/Disable boxes
 		chkMaxHeight_CheckedChanged (this, EventArgs.Empty);

@@ -19,6 +19,12 @@ public class ExifUtilsTests
 		Assert.Equal("3.5 m.", ExifUtils.GetSubjectDistance(bmp));
 		Assert.Equal("-.7", ExifUtils.GetExposureBiasValue(bmp));
 		Assert.Equal("2010:05:01 12:00:00", ExifUtils.GetOriginalDate(bmp));
+
+		// an exposure bias of +1/3
+		PropertyItem pi = bmp.GetPropertyItem(0x9204);
+		pi.Value = new byte[] {1, 0, 0, 0, 3, 0, 0, 0};
+		bmp.SetPropertyItem(pi);
+		Assert.Equal("1/3", ExifUtils.GetExposureBiasValue(bmp));
 		bmp.Dispose();
 	}
 

@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -70,6 +73,51 @@ public class FormTests : IDisposable
 		Assert.Equal(25m, ((NumericUpDown)Find(frm, "udPercent")).Value);
 		Assert.False(((CheckBox)Find(frm, "chkMaxWidth")).Checked);
 		frm.Dispose();
+	}
+
+	// The form with its file list filled as the input Browse fills it
+	private class StartForm : frmPhotoSizer
+	{
+		public void AddInputFile(string sFile)
+		{
+			malInputFiles.Add(sFile);
+		}
+	}
+
+	[Fact]
+	public void StartProcessesThePhotosWithStartLocked()
+	{
+		string sDir = Path.Combine(Path.GetTempPath(), "PhotoSizerStart-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(sDir);
+		Bitmap bmp = new Bitmap(300, 200);
+		bmp.Save(Path.Combine(sDir, "Photo.jpg"), ImageFormat.Jpeg);
+		bmp.Dispose();
+
+		StartForm frm = new StartForm();
+		frm.Show();
+		Find(frm, "txtFullSizeDir").Text = sDir;
+		Find(frm, "txtThumbDir").Text = sDir;
+		frm.AddInputFile(Path.Combine(sDir, "Photo.jpg"));
+		Button cmdStart = (Button)Find(frm, "cmdStart");
+		cmdStart.PerformClick();
+		// a second batch can't start while this one runs
+		Assert.False(cmdStart.Enabled);
+
+		// close "Finished Processing!" and wait for the fields to unlock
+		DateTime dtEnd = DateTime.Now.AddSeconds(30);
+		while (!cmdStart.Enabled && DateTime.Now < dtEnd)
+		{
+			Application.DoEvents();
+			foreach (Form f in new ArrayList(Application.OpenForms))
+				if (f.Text == "PhotoResizer")
+					f.Invoke(new MethodInvoker(f.Close));
+			Thread.Sleep(50);
+		}
+		Assert.True(cmdStart.Enabled);
+		Assert.Equal(3, Directory.GetFiles(sDir).Length);
+		Assert.Equal(sDir, Registry.CurrentUser.OpenSubKey(SETTINGS_KEY).GetValue("FullSizeDir"));
+		frm.Dispose();
+		Directory.Delete(sDir, true);
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Text;
 using Xunit;
 
 public class PhotoResizerTests : IDisposable
@@ -71,6 +72,10 @@ public class PhotoResizerTests : IDisposable
 		string sDate = DateTime.Now.ToString("MM-dd-yyyy-");
 		Assert.Equal(new Size(640, 426), SizeOf(Path.Combine(msFullDir, sDate + "web-photo1.jpg")));
 		Assert.Equal(new Size(150, 100), SizeOf(Path.Combine(msThumbDir, sDate + "web-mini-photo1.jpg")));
+
+		// without TimezoneOffset set, the date stamp is still today's
+		new PhotoResizer(msFullDir, msThumbDir, "mini-%f", 65, 50).ResizePhoto(MakePhoto("Photo2.jpg", 30, 20));
+		Assert.True(File.Exists(Path.Combine(msFullDir, sDate + "photo2.jpg")));
 	}
 
 	[Fact]
@@ -81,16 +86,23 @@ public class PhotoResizerTests : IDisposable
 		string sPlain = MakePhoto("plain.jpg", 300, 200);
 		DateTime dtSource = new DateTime(2001, 2, 3, 4, 5, 6);
 		File.SetLastWriteTime(sPlain, dtSource);
+		// a camera with an unset clock writes a date of zeros
+		string sZero = Path.Combine(msDir, "zero.jpg");
+		Encoding enc = Encoding.GetEncoding(28591);
+		File.WriteAllBytes(sZero, enc.GetBytes(enc.GetString(File.ReadAllBytes(sExif)).Replace("2010:05:01", "0000:00:00")));
+		File.SetLastWriteTime(sZero, dtSource);
 
 		PhotoResizer pr = MakeResizer("%f-thumb", 2);
 		pr.ResizePhoto(sExif);
 		pr.ResizePhoto(sPlain);
+		pr.ResizePhoto(sZero);
 
 		DateTime dtExif = new DateTime(2010, 5, 1, 14, 0, 0);
 		Assert.Equal(dtExif, File.GetLastWriteTime(Directory.GetFiles(msFullDir, "*-web-exif.jpg")[0]));
 		Assert.Equal(dtExif, File.GetLastWriteTime(Directory.GetFiles(msThumbDir, "*-web-exif-thumb.jpg")[0]));
 		Assert.Equal(dtSource.AddHours(2), File.GetLastWriteTime(Directory.GetFiles(msFullDir, "*-web-plain.jpg")[0]));
 		Assert.Equal(dtSource.AddHours(2), File.GetLastWriteTime(Directory.GetFiles(msThumbDir, "*-web-plain-thumb.jpg")[0]));
+		Assert.Equal(dtSource.AddHours(2), File.GetLastWriteTime(Directory.GetFiles(msFullDir, "*-web-zero.jpg")[0]));
 	}
 
 	[Fact]
